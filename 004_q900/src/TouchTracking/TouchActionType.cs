@@ -1,0 +1,13 @@
+namespace TouchTracking
+{
+    public enum TouchActionType
+    {
+        Pressed,
+        Moved,
+        Released,
+        Cancelled,
+        Entered,
+        Exited,
+        Outside
+    }
+}
