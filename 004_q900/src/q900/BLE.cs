@@ -5,7 +5,6 @@ using Plugin.BLE.Abstractions.Contracts;
 
 using Plugin.BLE;
 using Plugin.BLE.Abstractions;
-using Plugin.BLE.Abstractions.Exceptions;
 
 using PCLStorage;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using Plugin.BLE;
 using Plugin.BLE.Abstractions.Contracts;
-using Plugin.BLE.Abstractions.Exceptions;
 using Plugin.BLE.Abstractions;
 
 using Xamarin.Forms;
@@ -21,7 +20,7 @@ namespace q900
         public EMODE VFOB_MODE;
         public uint VFOA_FREQ;
         public uint VFOB_FREQ;
-        public ECHANNEL Channel;
+        public EChannel Channel;
         public ENRNB NRNB;
         public byte RIT = 0;
         public byte XIT = 0;//([-100,100])
@@ -78,7 +77,7 @@ namespace q900
 
                 // VFO Channel
 
-                Channel = buff[17] == (byte)0 ? ECHANNEL.MainChannel : ECHANNEL.SubChannel;
+                Channel = buff[17] == (byte)0 ? EChannel.VFO_A : EChannel.VFO_B;
 
                 // NRNB
 
@@ -465,7 +464,7 @@ namespace q900
         public static byte[] PTT_ON()
         {
             // 0:0->RX, 1->TX
-            return GenBuff(CMD_PTT, new byte[]{ 0});
+            return GenBuff(CMD_PTT, new byte[]{ 1});
         }
 
         /// <summary>
@@ -475,7 +474,7 @@ namespace q900
         public static byte[] PTT_OFF()
         {
             // 0: 0->RX, 1->TX
-            return GenBuff(CMD_PTT, new byte[] { 1 });
+            return GenBuff(CMD_PTT, new byte[] { 0 });
         }
 
         /// <summary>

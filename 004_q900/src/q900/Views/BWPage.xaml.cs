@@ -1,6 +1,5 @@
 using Plugin.BLE.Abstractions.Contracts;
 using Plugin.BLE.Abstractions.EventArgs;
-using Plugin.BLE.Abstractions.Extensions;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

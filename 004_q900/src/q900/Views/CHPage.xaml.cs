@@ -76,6 +76,7 @@ namespace q900.Views
             IFolder folder = await FileSystem.Current.LocalStorage.CreateFolderAsync("setting", CreationCollisionOption.OpenIfExists);
             IFile ch = await folder.GetFileAsync("ch");
             string[] list = (await ch.ReadAllTextAsync()).Split('\n');
+            chList.Clear();
             for (int i = 0; i < 100; i++)
             {
                 string[] items = list[i].Split(',');
@@ -201,6 +202,7 @@ namespace q900.Views
         public async Task EditCH(string no)
         {
             CHItem item = chList[int.Parse(no)];
+            await Navigation.PushAsync(new CHSavePage(item));
         }
 
         public async Task DelCh(string no)

@@ -1,4 +1,4 @@
-using q900.Q900;
+using Q900 = q900;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,4 +1,3 @@
-using q900.Q900;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

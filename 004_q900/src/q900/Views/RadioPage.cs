@@ -13,7 +13,7 @@ namespace q900.Views
         // ------------------------------------------------------------
         private async void BTN_TURN_Released(object sender, EventArgs e)
         {
-            this.EnableUpdate = false;
+            EnableUpdate = false;
 
             if (this.SW_TURN.ElapsedMilliseconds < 500)
             {
@@ -32,7 +32,7 @@ namespace q900.Views
                     await BLE.TXSend(Q900Protocol.TT(2));
             }
 
-            this.EnableUpdate = true;
+            EnableUpdate = true;
         }
 
         private void BTN_AB_Pressed(object sender, EventArgs e)
@@ -43,7 +43,7 @@ namespace q900.Views
 
         private async void BTN_AB_Released(object sender, EventArgs e)
         {
-            this.EnableUpdate = false;
+            EnableUpdate = false;
 
             if (this.SW_AB.ElapsedMilliseconds < 500)
             {
@@ -67,7 +67,7 @@ namespace q900.Views
                     await BLE.TXSend(Q900Protocol.AB(2));
             }
 
-            this.EnableUpdate = true;
+            EnableUpdate = true;
         }
 
         private void BTN_NR_Pressed(object sender, EventArgs e)
@@ -78,7 +78,7 @@ namespace q900.Views
 
         private async void BTN_NR_Released(object sender, EventArgs e)
         {
-            this.EnableUpdate = false;
+            EnableUpdate = false;
 
             await Task.Delay(100);
 
@@ -103,7 +103,7 @@ namespace q900.Views
             {
                 if (this.status != null)
                 {
-                    if (this.status.NRNB == ENRNB.OFF)
+                    if (this.status.NRNB == ENRNB.NONE)
                     {
                         await BLE.TXSend(Q900Protocol.NR(1));
                         await BLE.TXSend(Q900Protocol.NB(0));
@@ -116,7 +116,7 @@ namespace q900.Views
                 }
             }
 
-            this.EnableUpdate = true;
+            EnableUpdate = true;
         }
 
         private void BTN_DSP_Pressed(object sender, EventArgs e)
@@ -149,7 +149,7 @@ namespace q900.Views
             }
             else
             {
-                this.EnableUpdate = false;
+                EnableUpdate = false;
 
                 await Task.Delay(100);
                 if (this.status != null)
@@ -159,7 +159,7 @@ namespace q900.Views
                     else
                         await BLE.TXSend(Q900Protocol.HPOWER(1));
                 }
-                this.EnableUpdate = true;
+                EnableUpdate = true;
             }
         }
 
@@ -189,7 +189,7 @@ namespace q900.Views
         {
             this.SW_PTT.Reset();
             this.SW_PTT.Start();
-            this.EnableUpdate = false;
+            EnableUpdate = false;
 
             await Task.Delay(100);
             if (this.status != null)
@@ -213,7 +213,7 @@ namespace q900.Views
                 catch { }
             }
 
-            this.EnableUpdate = true;
+            EnableUpdate = true;
         }
 
         private void BTN_USB_Pressed(object sender, EventArgs e)
@@ -224,7 +224,7 @@ namespace q900.Views
 
         private async void BTN_USB_Released(object sender, EventArgs e)
         {
-            this.EnableUpdate = false;
+            EnableUpdate = false;
 
             await Task.Delay(100);
             if (this.status != null)
@@ -242,7 +242,7 @@ namespace q900.Views
                 }
                 catch { }
             }
-            this.EnableUpdate = true;
+            EnableUpdate = true;
         }
 
         private void BTN_LSB_Pressed(object sender, EventArgs e)
@@ -253,7 +253,7 @@ namespace q900.Views
 
         private async void BTN_LSB_Released(object sender, EventArgs e)
         {
-            this.EnableUpdate = false;
+            EnableUpdate = false;
 
             await Task.Delay(100);
             if (this.status != null)
@@ -271,7 +271,7 @@ namespace q900.Views
                 }
                 catch { }
             }
-            this.EnableUpdate = true;
+            EnableUpdate = true;
         }
 
         private void BTN_CWR_Pressed(object sender, EventArgs e)
@@ -282,7 +282,7 @@ namespace q900.Views
 
         private async void BTN_CWR_Released(object sender, EventArgs e)
         {
-            this.EnableUpdate = false;
+            EnableUpdate = false;
 
             await Task.Delay(100);
             if (this.status != null)
@@ -300,7 +300,7 @@ namespace q900.Views
                 }
                 catch { }
             }
-            this.EnableUpdate = true;
+            EnableUpdate = true;
         }
 
         private void BTN_CWL_Pressed(object sender, EventArgs e)
@@ -311,7 +311,7 @@ namespace q900.Views
 
         private async void BTN_CWL_Released(object sender, EventArgs e)
         {
-            this.EnableUpdate = false;
+            EnableUpdate = false;
 
             await Task.Delay(100);
             if (this.status != null)
@@ -329,7 +329,7 @@ namespace q900.Views
                 }
                 catch { }
             }
-            this.EnableUpdate = true;
+            EnableUpdate = true;
         }
 
         private void BTN_AM_Pressed(object sender, EventArgs e)
@@ -340,7 +340,7 @@ namespace q900.Views
 
         private async void BTN_AM_Released(object sender, EventArgs e)
         {
-            this.EnableUpdate = false;
+            EnableUpdate = false;
 
             await Task.Delay(100);
             if (this.status != null)
@@ -358,7 +358,7 @@ namespace q900.Views
                 }
                 catch { }
             }
-            this.EnableUpdate = true;
+            EnableUpdate = true;
         }
 
         private void BTN_WFM_Pressed(object sender, EventArgs e)
@@ -369,7 +369,7 @@ namespace q900.Views
 
         private async void BTN_WFM_Released(object sender, EventArgs e)
         {
-            this.EnableUpdate = false;
+            EnableUpdate = false;
 
             await Task.Delay(100);
             if (this.status != null)
@@ -387,7 +387,7 @@ namespace q900.Views
                 }
                 catch { }
             }
-            this.EnableUpdate = true;
+            EnableUpdate = true;
         }
 
         private void BTN_NFM_Pressed(object sender, EventArgs e)
@@ -398,7 +398,7 @@ namespace q900.Views
 
         private async void BTN_NFM_Released(object sender, EventArgs e)
         {
-            this.EnableUpdate = false;
+            EnableUpdate = false;
 
             await Task.Delay(100);
             if (this.status != null)
@@ -416,7 +416,7 @@ namespace q900.Views
                 }
                 catch { }
             }
-            this.EnableUpdate = true;
+            EnableUpdate = true;
         }
 
         private void BTN_DIGI_Pressed(object sender, EventArgs e)
@@ -427,7 +427,7 @@ namespace q900.Views
 
         private async void BTN_DIGI_Released(object sender, EventArgs e)
         {
-            this.EnableUpdate = false;
+            EnableUpdate = false;
 
             await Task.Delay(100);
             if (this.status != null)
@@ -445,7 +445,7 @@ namespace q900.Views
                 }
                 catch { }
             }
-            this.EnableUpdate = true;
+            EnableUpdate = true;
         }
 
         private void BTN_BLE_Pressed(object sender, EventArgs e)
@@ -469,7 +469,7 @@ namespace q900.Views
                     this.status = null;
 
                     // ドロップ時の処理
-                    this.EnableUpdate = false;
+                    EnableUpdate = false;
                     this.BTN_BLE.BackgroundColor = Color.FromRgb(0x22, 0x22, 0x22);
                 }
                 else
@@ -486,8 +486,8 @@ namespace q900.Views
                             this.BTN_BLE.BackgroundColor = Color.LightSkyBlue;
                             await DisplayAlert("BLE CONNECT", "SUCCESS", "OK");
 
-                            this.split = true;
-                            this.EnableUpdate = true;
+                            split = true;
+                            EnableUpdate = true;
                         }
                         else
                         {
@@ -565,14 +565,14 @@ namespace q900.Views
         // ------------------------------------------------------------
         private void BLE_OnRX(object sender, BLE_RXEventArgs e)
         {
-            this.buff.AddRange(e.buff);
+            buff.AddRange(e.buff);
 
-            if (this.buff.Count < 8)
+            if (buff.Count < 8)
                 return;
 
-            if (this.buff.Count > 200)
+            if (buff.Count > 200)
             {
-                this.buff.Clear();
+                buff.Clear();
                 return;
             }
 
@@ -580,41 +580,41 @@ namespace q900.Views
             {
                 if (e.buff[0] == 0xA5 && e.buff[1] == 0xA5 && e.buff[2] == 0xA5 && e.buff[3] == 0xA5)
                 {
-                    this.buff.Clear();
-                    this.buff.AddRange(e.buff);
+                    buff.Clear();
+                    buff.AddRange(e.buff);
                 }
             }
 
             // ---- メインルーチン --------------------------------------------------------------------
             try
             {
-                if (this.buff[0] == 0xA5 && buff[1] == 0xA5 && buff[2] == 0xA5 && buff[3] == 0xA5)
+                if (buff[0] == 0xA5 && buff[1] == 0xA5 && buff[2] == 0xA5 && buff[3] == 0xA5)
                 {
-                    if (this.buff.Count < 5 + buff[4])
+                    if (buff.Count < 5 + buff[4])
                         return;
 
-                    if (this.buff.Count > 5 + this.buff[4] && this.buff[5 + this.buff[4]] != 0xa5 && this.buff[5 + this.buff[4]] != 0x7e)
+                    if (buff.Count > 5 + buff[4] && buff[5 + buff[4]] != 0xa5 && buff[5 + buff[4]] != 0x7e)
                     {
-                        this.buff.RemoveRange(5 + this.buff[4], this.buff.Count - (5 + this.buff[4]));
+                        buff.RemoveRange(5 + buff[4], buff.Count - (5 + buff[4]));
                     }
 
                     // 受信したプロトコルのチェック
-                    if (this.buff[5] != Q900Protocol.CMD_FREQ)
+                    if (buff[5] != Q900Protocol.CMD_FREQ)
                     {
-                        if (Q900Protocol.CheckBuff(this.buff.ToArray()) == false)
+                        if (Q900Protocol.CheckBuff(buff.ToArray()) == false)
                         {
-                            this.buff.Clear();
+                            buff.Clear();
                             return;
                         }
                     }
 
                     // ステータス(ダウリンクはUARTデバッグポートのみ)
-                    byte cmd = this.buff[5];
+                    byte cmd = buff[5];
                     if (cmd == Q900Protocol.CMD_STATUS)
                     {
-                        status_log = this.buff.ToArray();
+                        status_log = buff.ToArray();
                         // プロトコルをデータに変換
-                        Q900ProtocolStatus s = Q900Protocol.STATUS_RES(this.buff.ToArray());
+                        Q900ProtocolStatus s = Q900Protocol.STATUS_RES(buff.ToArray());
                         if (s != null)
                         {
                             if (s.VFOA_FREQ != 0)
@@ -631,7 +631,7 @@ namespace q900.Views
                         if (this.status != null)
                         {
                             // プロトコルをデータに変換
-                            UInt32[] s = Q900Protocol.Freq_RES(this.buff.ToArray());
+                            UInt32[] s = Q900Protocol.Freq_RES(buff.ToArray());
                             this.status.VFOA_FREQ = s[0];
                             this.status.VFOB_FREQ = s[1];
                             Console.WriteLine("FREQ_RES");
@@ -641,9 +641,9 @@ namespace q900.Views
                     // EXT
                     if (cmd == Q900Protocol.CMD_EXT)
                     {
-                        this.ext_log = this.buff.ToArray();
+                        this.ext_log = buff.ToArray();
                         // プロトコルをデータに変換
-                        Q900Protocol_EXT ex = Q900Protocol.EXT_RES(this.buff.ToArray());
+                        Q900Protocol_EXT ex = Q900Protocol.EXT_RES(buff.ToArray());
                         this.ext = ex;
                         Console.WriteLine("EXT_RES");
                     }
@@ -652,17 +652,17 @@ namespace q900.Views
                 }
                 else
                 {
-                    if (this.buff[0] == 0x7e && this.buff[1] == 0x7e && this.buff[2] == 0x7e && this.buff[3] == 0x7e)
+                    if (buff[0] == 0x7e && buff[1] == 0x7e && buff[2] == 0x7e && buff[3] == 0x7e)
                     {
                         if (Q900Protocol.ble_service == "0000ffe0-0000-1000-8000-00805f9b34fb")
                         {
                             // SPE ALLのプロトコルのフィルタ
-                            if (this.buff.Count < 84)
+                            if (buff.Count < 84)
                                 return;
 
-                            if (this.buff.Count > 84 && this.buff[84] != 0xa5 && this.buff[84] != 0x7e)
+                            if (buff.Count > 84 && buff[84] != 0xa5 && buff[84] != 0x7e)
                             {
-                                this.buff.RemoveRange(84, this.buff.Count - 84);
+                                buff.RemoveRange(84, buff.Count - 84);
                             }
 
                             // 古いデータをシフト
@@ -674,7 +674,7 @@ namespace q900.Views
                                 }
                             }
                             // REMOVE HEADER
-                            byte[] b = this.buff.GetRange(4, 80).ToArray();
+                            byte[] b = buff.GetRange(4, 80).ToArray();
                             byte[] z = new byte[b.Length * 2];
                             for (int j = 0; j < 80; j++)
                             {
@@ -683,16 +683,16 @@ namespace q900.Views
                             }
                             // バッファにセット
                             this.fft[0] = z;
-                            this.buff.RemoveRange(0, 84);
+                            buff.RemoveRange(0, 84);
                         }
                         else
                         {
-                            if (this.buff.Count < 164)
+                            if (buff.Count < 164)
                                 return;
 
-                            if (this.buff.Count > 164 && this.buff[164] != 0xa5 && this.buff[164] != 0x7e)
+                            if (buff.Count > 164 && buff[164] != 0xa5 && buff[164] != 0x7e)
                             {
-                                this.buff.RemoveRange(164, this.buff.Count - 164);
+                                buff.RemoveRange(164, buff.Count - 164);
                             }
 
                             // 古いデータをシフト
@@ -704,8 +704,8 @@ namespace q900.Views
                                 }
                             }
                             // バッファにセット
-                            this.fft[0] = this.buff.GetRange(4, 160).ToArray();
-                            this.buff.RemoveRange(0, 164);
+                            this.fft[0] = buff.GetRange(4, 160).ToArray();
+                            buff.RemoveRange(0, 164);
                         }
                     }
                 }
@@ -756,7 +756,7 @@ namespace q900.Views
                     }
 
                     // S/PO
-                    if (this.status.SPO_TYPE == ESPO_TYPE.S)
+                    if ((ESPO_TYPE)this.status.SPO_TYPE == ESPO_TYPE.S)
                     {
                         TXT_SPO_TYPE.Text = "S";
                         TXT_SPO.Text = this.status.S_TABLE.ToString();
@@ -770,13 +770,13 @@ namespace q900.Views
                         TXT_SPO.Text = "0" + TXT_SPO.Text;
 
                     // SWR
-                    if (this.status.SAA_TYPE == ESAA_TYPE.SWR)
+                    if ((ESAA_TYPE)this.status.SAA_TYPE == ESAA_TYPE.SWR)
                     {
                         TXT_SAA_TYPE.Text = "SWR";
                         TXT_SAA.Text = this.status.SWR.ToString();
                     }
                     else
-                    if (this.status.SAA_TYPE == ESAA_TYPE.AUD)
+                    if ((ESAA_TYPE)this.status.SAA_TYPE == ESAA_TYPE.AUD)
                     {
                         TXT_SAA_TYPE.Text = "AUD";
                         TXT_SAA.Text = this.status.AUD.ToString();
@@ -853,35 +853,35 @@ namespace q900.Views
                         {
                             case EMODE.AM:
                                 BTN_AM.BackgroundColor = Color.Green;
-                                this.currentMode = EMODE.AM;
+                                currentMode = EMODE.AM;
                                 break;
                             case EMODE.CWL:
                                 BTN_CWL.BackgroundColor = Color.Green;
-                                this.currentMode = EMODE.CWL;
+                                currentMode = EMODE.CWL;
                                 break;
                             case EMODE.CWR:
                                 BTN_CWR.BackgroundColor = Color.Green;
-                                this.currentMode = EMODE.CWR;
+                                currentMode = EMODE.CWR;
                                 break;
                             case EMODE.DIGI:
                                 BTN_DIGI.BackgroundColor = Color.Green;
-                                this.currentMode = EMODE.DIGI;
+                                currentMode = EMODE.DIGI;
                                 break;
                             case EMODE.LSB:
                                 BTN_LSB.BackgroundColor = Color.Green;
-                                this.currentMode = EMODE.LSB;
+                                currentMode = EMODE.LSB;
                                 break;
                             case EMODE.NFM:
                                 BTN_NFM.BackgroundColor = Color.Green;
-                                this.currentMode = EMODE.NFM;
+                                currentMode = EMODE.NFM;
                                 break;
                             case EMODE.USB:
                                 BTN_USB.BackgroundColor = Color.Green;
-                                this.currentMode = EMODE.USB;
+                                currentMode = EMODE.USB;
                                 break;
                             case EMODE.WFM:
                                 BTN_WFM.BackgroundColor = Color.Green;
-                                this.currentMode = EMODE.WFM;
+                                currentMode = EMODE.WFM;
                                 break;
                         }
                     }
@@ -892,35 +892,35 @@ namespace q900.Views
                         {
                             case EMODE.AM:
                                 BTN_AM.BackgroundColor = Color.Green;
-                                this.currentMode = EMODE.AM;
+                                currentMode = EMODE.AM;
                                 break;
                             case EMODE.CWL:
                                 BTN_CWL.BackgroundColor = Color.Green;
-                                this.currentMode = EMODE.CWL;
+                                currentMode = EMODE.CWL;
                                 break;
                             case EMODE.CWR:
                                 BTN_CWR.BackgroundColor = Color.Green;
-                                this.currentMode = EMODE.CWR;
+                                currentMode = EMODE.CWR;
                                 break;
                             case EMODE.DIGI:
                                 BTN_DIGI.BackgroundColor = Color.Green;
-                                this.currentMode = EMODE.DIGI;
+                                currentMode = EMODE.DIGI;
                                 break;
                             case EMODE.LSB:
                                 BTN_LSB.BackgroundColor = Color.Green;
-                                this.currentMode = EMODE.LSB;
+                                currentMode = EMODE.LSB;
                                 break;
                             case EMODE.NFM:
                                 BTN_NFM.BackgroundColor = Color.Green;
-                                this.currentMode = EMODE.NFM;
+                                currentMode = EMODE.NFM;
                                 break;
                             case EMODE.USB:
                                 BTN_USB.BackgroundColor = Color.Green;
-                                this.currentMode = EMODE.USB;
+                                currentMode = EMODE.USB;
                                 break;
                             case EMODE.WFM:
                                 BTN_WFM.BackgroundColor = Color.Green;
-                                this.currentMode = EMODE.WFM;
+                                currentMode = EMODE.WFM;
                                 break;
                         }
                     }
@@ -971,7 +971,7 @@ namespace q900.Views
                     TXT_FILTER.Text = "[" + fil + "]";
 
                     // SPLIT
-                    if (this.split == true)
+                    if (split == true)
                     {
                         this.TXT_B.Opacity = 1.0;
                     }

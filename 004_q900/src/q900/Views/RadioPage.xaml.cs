@@ -7,7 +7,6 @@ using SkiaSharp;
 using SkiaSharp.Views.Forms;
 using Plugin.BLE.Abstractions.Contracts;
 using PCLStorage;
-using BMU;
 using System.Diagnostics;
 
 namespace q900.Views
@@ -104,6 +103,7 @@ namespace q900.Views
             }
 
             AnimationLoop();
+            ActionLoop();
         }
 
         private void BLE_OnLosted(object sender, EventArgs e)

@@ -2,7 +2,6 @@ using System;
 using Plugin.BLE;
 using Plugin.BLE.Abstractions;
 using Plugin.BLE.Abstractions.Contracts;
-using Plugin.BLE.Abstractions.Exceptions;
 using Plugin.BLE.Abstractions.EventArgs;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
