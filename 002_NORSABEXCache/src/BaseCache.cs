@@ -10,7 +10,7 @@ namespace NORSABEX.Cache
         static List<T> cache = new List<T>();//缓存队列
         static object cacheLoker=new object();//队列锁
         static int listCount = 100;//队列设置长度
-        static string logPaht = @"C:\CNSDRLOG";//日志路径
+        static string logPaht = "C:/CNSDRLOG";//日志路径
         public static void Ini(int count)
         {
             listCount = count;
@@ -63,12 +63,12 @@ namespace NORSABEX.Cache
         {
             try
             {
-               string Path= logPaht + "\\" + DateTime.Now.ToString("yyyyMMdd");
+               string Path= logPaht + "/" + DateTime.Now.ToString("yyyyMMdd");
                if (!Directory.Exists(Path))
                {
                    Directory.CreateDirectory(Path);
                }
-               string fileName = Path + "\\plc" + DateTime.Now.ToString("yyyyMMddHH") + ".log";
+               string fileName = Path + "/plc" + DateTime.Now.ToString("yyyyMMddHH") + ".log";
                if (File.Exists(fileName))
                {
                    FileInfo f = new FileInfo(fileName);

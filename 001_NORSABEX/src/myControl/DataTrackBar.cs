@@ -29,6 +29,8 @@ namespace NORSABEX.myControl {
                     _precent = percent;
                     _leftColor = leftColor;
                     _rightColor = rightColor;
+                    pal_left.BackColor = leftColor;
+                    pal_right.BackColor = rightColor;
 
                     // The percent is a fraction of the bar width. For example, 0.25 of 272 gives a
                     // left panel of 68 px and a right panel of 204 px.
@@ -60,6 +62,7 @@ namespace NORSABEX.myControl {
             try {
                 // Snaps the width to a multiple of 34 units. For example, 280 gives xs = 8 and a
                 // width of 272.
+                width = this.Width;
                 xs = width / 34;
                 width = xs * 34;
 
