@@ -204,6 +204,7 @@ namespace q900.Views
 
         private async void BTN_PTT_Released(object sender, EventArgs e)
         {
+            await Task.Delay(100);
             if (this.status != null)
             {
                 try
