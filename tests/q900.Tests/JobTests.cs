@@ -339,9 +339,15 @@ namespace q900.Tests
             Assert.Contains("[RadioPage]", app.Run("tap 07"));
             app.Until(() => Radio.FreqA == saved);
             app.Run("tap CH");
+            Assert.Contains("[CHSavePage]", app.Run("swipe 07 Edit"));
+            app.Run("pick P_CHS 8");
+            Assert.Contains("[CHPage]", app.Run("tap Save"));
+            Radio.FreqA = 14074000;
+            Assert.Contains("[RadioPage]", app.Run("tap 08"));
+            app.Until(() => Radio.FreqA == saved);
+            app.Run("tap CH");
             app.Run("swipe 07 Delete");
             Assert.Contains("Label \"07\"\nLabel \"None\"\nLabel \"438500000\"", app.Run("show"));
-            Assert.Contains("[CHSavePage]", app.Run("swipe 07 Edit"));
         }
 
         [Fact]
