@@ -31,7 +31,14 @@ namespace NORSABEX
 
         private void btn_open_Click(object sender, EventArgs e)
         {
-            SerialPortControl.OpenCom(cmb_port.Text, int.Parse(cmb_baud.Text), (string)cmb_stopBits.SelectedItem, int.Parse(cmb_dataBits.Text), cmb_parity.SelectedIndex);
+            try
+            {
+                SerialPortControl.OpenCom(cmb_port.Text, int.Parse(cmb_baud.Text), (string)cmb_stopBits.SelectedItem, int.Parse(cmb_dataBits.Text), cmb_parity.SelectedIndex);
+            }
+            catch (Exception ee)
+            {
+                Cache.LogCache.AddTxt(cmb_port.Text + " Open Error:" + ee.Message);
+            }
         }
 
         private void btn_close_Click(object sender, EventArgs e)
@@ -44,9 +51,17 @@ namespace NORSABEX
             // The command is typed as hex bytes separated by spaces, e.g. "FE FE 94 E0".
             string[] hex = txt_command.Text.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
             byte[] buffer = new byte[hex.Length];
-            for (int i = 0; i < hex.Length; i++)
+            try
             {
-                buffer[i] = Convert.ToByte(hex[i], 16);
+                for (int i = 0; i < hex.Length; i++)
+                {
+                    buffer[i] = Convert.ToByte(hex[i], 16);
+                }
+            }
+            catch (Exception ee)
+            {
+                Cache.LogCache.AddTxt(" Send Error:" + ee.Message);
+                return;
             }
             SerialPortControl.SendBuffer(buffer, 100, true);
         }
@@ -86,9 +101,17 @@ namespace NORSABEX
         private void Frm_Frame_FormClosing(object sender, FormClosingEventArgs e)
         {
             Program.userConfig.PortName = cmb_port.Text;
-            Program.userConfig.BaudRate = int.Parse(cmb_baud.Text);
+            // A box that does not hold a number keeps its last saved value.
+            int number;
+            if (int.TryParse(cmb_baud.Text, out number))
+            {
+                Program.userConfig.BaudRate = number;
+            }
             Program.userConfig.StopBits = (string)cmb_stopBits.SelectedItem;
-            Program.userConfig.DataBits = int.Parse(cmb_dataBits.Text);
+            if (int.TryParse(cmb_dataBits.Text, out number))
+            {
+                Program.userConfig.DataBits = number;
+            }
             Program.userConfig.Parity = cmb_parity.SelectedIndex;
             Program.SaveUserConfig();
         }

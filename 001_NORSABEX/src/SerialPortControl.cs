@@ -43,8 +43,6 @@ namespace NORSABEX
             // value gives None.
             bool isOpen = false;
 
-            serialPort = new SerialPort();
-
             try
             {
                  // The settings are saved before any of them is applied, so ReOpenCom reuses them
@@ -54,6 +52,13 @@ namespace NORSABEX
                 _StopBits = StopBits;
                  _DataBits = DataBits;
                 _Parity = Parity;
+
+                //如果当前端口已经打开 则先关闭此端口
+                if (serialPort != null && serialPort.IsOpen)
+                {
+                    serialPort.Close();
+                }
+                serialPort = new SerialPort();
 
                 //设置端口名
                 serialPort.PortName = PortName;
@@ -110,12 +115,6 @@ namespace NORSABEX
                 {
                     serialPort.Parity = System.IO.Ports.Parity.None;
                 }
-                //如果当前端口已经打开 则先关闭此端口
-                if (serialPort.IsOpen)
-                {
-                    serialPort.Close();
-                }
-
                 //打开端口
                 serialPort.Open();
 
@@ -142,10 +141,14 @@ namespace NORSABEX
             // the port name is null, setting it throws, and this returns false.
             bool flag = false;
 
-            serialPort = new SerialPort();
-
             try
             {
+                //如果当前端口已经打开 则先关闭此端口
+                if (serialPort != null && serialPort.IsOpen)
+                {
+                    serialPort.Close();
+                }
+                serialPort = new SerialPort();
 
                 //设置端口名
                 serialPort.PortName =_PortName;
@@ -200,13 +203,6 @@ namespace NORSABEX
                 {
                     serialPort.Parity = System.IO.Ports.Parity.None;
                 }
-                //如果当前端口已经打开 则先关闭此端口
-                if (serialPort.IsOpen)
-                {
-                    serialPort.Close();
-                }
-
-               
                 //打开端口
                 serialPort.Open();
 

@@ -146,6 +146,12 @@ namespace NORSABEX.Tests
             return (T)form.Controls.Find(name, true)[0];
         }
 
+        /// <summary>Whether a line of the main window's log holds the text.</summary>
+        public static bool Logged(Form frame, string text)
+        {
+            return (bool)frame.Invoke(new Func<bool>(() => Find<ListBox>(frame, "lst_log").Items.Cast<string>().Any(line => line.Contains(text))));
+        }
+
         public static void OnUi(Control control, Action action)
         {
             control.Invoke(action);

@@ -129,8 +129,7 @@ namespace NORSABEX.Tests
                 Child.Find<Button>(frame, "btn_send").PerformClick();
             });
             RadioSends(0x11, 0x22);
-            Func<string, bool> logged = text => (bool)frame.Invoke(new Func<bool>(() => Child.Find<ListBox>(frame, "lst_log").Items.Cast<string>().Any(line => line.Contains(text))));
-            Child.WaitFor(() => logged("reciveBuffer\tFE-94-03-FD-") && logged("reciveBuffer\t11-22-") && Child.Find<Label>(frame, "lab_state").Text == "Open");
+            Child.WaitFor(() => Child.Logged(frame, "reciveBuffer\tFE-94-03-FD-") && Child.Logged(frame, "reciveBuffer\t11-22-") && Child.Find<Label>(frame, "lab_state").Text == "Open");
             string daily = string.Concat(Directory.GetFiles("C:/CNSDRLOG", "plc*.log", SearchOption.AllDirectories).Select(File.ReadAllText));
             Assert.Contains(Child.Port + "串口打开成功", daily);
             Assert.Contains("FE-94-03-FD--SendBuffer", daily);

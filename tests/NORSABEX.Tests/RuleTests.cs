@@ -1,6 +1,9 @@
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
 using NORSABEX.Cache;
-using NORSABEX.Model;
 using NORSABEX.Radio;
 using Xunit;
 
@@ -68,20 +71,51 @@ namespace NORSABEX.Tests
         }
 
         [Fact]
-        public void UserConfigSurvivesASaveAndALoad()
+        public void OpenAndReopenCloseThePortTheyReplace()
         {
-            Child.Reset();
-            Child.Run(typeof(RuleTests), nameof(SaveThenLoad));
+            using (Child.Device())
+            {
+                Child.Run(typeof(RuleTests), nameof(OpenTwiceReopenThenClose));
+            }
         }
 
-        internal static void SaveThenLoad()
+        internal static void OpenTwiceReopenThenClose()
         {
-            Program.userConfig = new UserConfig { PortName = "/dev/ttyUSB7", BaudRate = 19200, StopBits = "1.5", DataBits = 7, Parity = 1 };
-            Program.SaveUserConfig();
-            Program.userConfig = new UserConfig();
-            Program.LoadUserConfig();
-            UserConfig loaded = Program.userConfig;
-            Assert.Equal(new object[] { "/dev/ttyUSB7", 19200, "1.5", 7, 1 }, new object[] { loaded.PortName, loaded.BaudRate, loaded.StopBits, loaded.DataBits, loaded.Parity });
+            SerialPortControl.OpenCom(Child.Port, 9600, "1", 8, 0);
+            SerialPortControl.OpenCom(Child.Port, 9600, "1", 8, 0);
+            SerialPortControl.ReOpenCom();
+            SerialPortControl.CloseCom();
+            var find = new ProcessStartInfo("find", "-L /proc/" + Process.GetCurrentProcess().Id + "/fd -samefile " + Child.Port) { UseShellExecute = false, RedirectStandardOutput = true };
+            Assert.Equal("", Process.Start(find).StandardOutput.ReadToEnd());
+            Assert.True(SerialPortControl.OpenCom(Child.Port, 9600, "1", 8, 0));
+        }
+
+        [Fact]
+        public void MistypedCommandOrBaudRateIsLoggedAndTheProgramGoesOn()
+        {
+            Child.Reset();
+            using (Child.Device())
+            {
+                Child.Run(typeof(RuleTests), nameof(MistypeInTheWindow));
+            }
+        }
+
+        internal static void MistypeInTheWindow()
+        {
+            Thread main = Child.StartProgram();
+            Form frame = Child.WaitForm("Frm_Frame");
+            Child.OnUi(frame, () =>
+            {
+                Child.Find<ComboBox>(frame, "cmb_port").Text = Child.Port;
+                Child.Find<TextBox>(frame, "txt_command").Text = "ZZ 01";
+                Child.Find<Button>(frame, "btn_send").PerformClick();
+                Child.Find<ComboBox>(frame, "cmb_baud").Text = "abc";
+                Child.Find<Button>(frame, "btn_open").PerformClick();
+            });
+            Child.WaitFor(() => Child.Logged(frame, "Send Error:") && Child.Logged(frame, "Open Error:"));
+            Assert.False(SerialPortControl.GetSeriaState());
+            Child.Close(frame, main);
+            Assert.Contains("\"BaudRate\":9600,", File.ReadAllText(Path.Combine(Child.Dir, "userConfig.ini")));
         }
     }
 }

@@ -1,5 +1,5 @@
-// The phone app's jobs P1-P23 (shared/PROJECT.md), each run as a user runs it through the host
-// example, and read back from what the page shows or what the simulated radio received.
+// The phone app's jobs P1-P23, each run as a user runs it through the host example,
+// and read back from what the page shows or what the simulated radio received.
 using System;
 using System.Diagnostics;
 using System.Globalization;
@@ -366,6 +366,18 @@ namespace q900.Tests
             app.Run("back");
             Assert.Contains("[LogPage]", app.Run("hold ABOUT"));
             Assert.Matches("^ A5 A5 A5 A5 1B 0B .*\\\\n\\\\n A5 A5 A5 A5 1D 2E ", app.Text("TXT_LOG"));
+            // The radio answers in notifications of at most 20 bytes; LogPage shows the frames BLE_OnRX made of them.
+            string[] frames = app.Text("TXT_LOG").Split("\\n\\n");
+            byte[] status = Bytes(frames[0]), ext = Bytes(frames[1]);
+            Assert.Equal((32, 34), (status.Length, ext.Length));
+            Assert.True(P.CheckBuff(status) && P.CheckBuff(ext));
+            Assert.Equal((Radio.FreqA, (byte)138), (P.STATUS_RES(status).VFOA_FREQ, P.STATUS_RES(status).Vol));
+            Assert.Equal(Radio.Ext, ext.Skip(6).Take(26));
+        }
+
+        static byte[] Bytes(string hex)
+        {
+            return hex.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(b => Convert.ToByte(b, 16)).ToArray();
         }
 
         [Fact]

@@ -1,4 +1,4 @@
-// The rules the jobs rest on: frames and their CRC, the status parser, replies joined from
+// The rules the jobs rest on: frames and their CRC, the status parser, FFT frames joined from
 // 20-byte notifications, FilterPage's filters per mode and the band CHSavePage gives a frequency.
 using System;
 using System.IO;
@@ -88,25 +88,6 @@ namespace q900.Tests
         public PageRuleTests(AppFixture app)
         {
             this.app = app;
-        }
-
-        // The radio answers in notifications of at most 20 bytes; LogPage shows the frames BLE_OnRX made of them.
-        [Fact]
-        public void StatusAndExtAreJoinedFromTheirPieces()
-        {
-            app.Ready();
-            app.Run("hold ABOUT");
-            string[] frames = app.Text("TXT_LOG").Split("\\n\\n");
-            byte[] status = Bytes(frames[0]), ext = Bytes(frames[1]);
-            Assert.Equal((32, 34), (status.Length, ext.Length));
-            Assert.True(P.CheckBuff(status) && P.CheckBuff(ext));
-            Assert.Equal((app.Radio.FreqA, (byte)138), (P.STATUS_RES(status).VFOA_FREQ, P.STATUS_RES(status).Vol));
-            Assert.Equal(app.Radio.Ext, ext.Skip(6).Take(26));
-        }
-
-        static byte[] Bytes(string hex)
-        {
-            return hex.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(b => Convert.ToByte(b, 16)).ToArray();
         }
 
         // The carrier, 12 kHz below the tuned frequency, is drawn at the middle of the spectrum.
