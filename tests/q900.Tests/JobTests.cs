@@ -7,6 +7,8 @@ using System.IO;
 using System.Linq;
 using Plugin.BLE;
 using SkiaSharp;
+using TouchTracking;
+using Xamarin.Forms;
 using Xunit;
 using P = q900.Q900Protocol;
 
@@ -158,6 +160,19 @@ namespace q900.Tests
             app.Until(() => Radio.FreqA == start);
             app.Run("dial tap 2");
             app.Until(() => Radio.FreqA == start - 10000);
+            // Clockwise across the dial's left side, 15 degrees and then 35 more: one step.
+            var dial = ((NavigationPage)Application.Current.MainPage).CurrentPage.FindByName<View>("ctn_rotary");
+            Point At(double a) => new Point(dial.Width / 2 + 50 * Math.Cos(a * Math.PI / 180), dial.Height / 2 - 50 * Math.Sin(a * Math.PI / 180));
+            Device.BeginInvokeOnMainThread(() =>
+            {
+                foreach (var (type, a) in new[] { (TouchActionType.Pressed, -170.0), (TouchActionType.Moved, 175.0), (TouchActionType.Moved, 140.0), (TouchActionType.Released, 140.0) })
+                {
+                    dial.Effects.OfType<TouchEffect>().Single().OnTouchAction(dial, new TouchActionEventArgs(0, type, At(a), type != TouchActionType.Released));
+                }
+            });
+            app.Until(() => Radio.FreqA == start);
+            app.Run("wait 0.5");
+            Assert.Equal(start, Radio.FreqA);
             app.Run("tap BTN_SETTING");
             app.Run("tap 1k HZ");
         }
@@ -184,6 +199,10 @@ namespace q900.Tests
             app.Until(() => Radio.FreqB == 14200000);
             app.Run("tap TXT_A");
             Assert.Empty(app.Sent(() => app.Run(""), 0));
+            // Nor does a frequency that is no whole number of hertz, and the page goes on.
+            app.Run("tap TXT_A");
+            Assert.Empty(app.Sent(() => app.Run("7.074"), 0));
+            app.Until(app.Polled);
         }
 
         [Fact]
@@ -329,13 +348,13 @@ namespace q900.Tests
         {
             Assert.Contains("[CHSavePage]", app.Run("hold CH"));
             Assert.Contains("alert ERROR", app.Run("tap Save"));
-            app.Run("type name HOME");
+            app.Run("type name HOME,40m");
             app.Run("pick P_CHS 7");
             Assert.Contains("[RadioPage]", app.Run("tap Save"));
             uint saved = Radio.FreqA;
             Radio.FreqA = 14074000;
             Assert.Contains("[CHPage]", app.Run("tap CH"));
-            Assert.Contains("Label \"07\"\nLabel \"HOME\"\nLabel \"" + saved + "\"", app.Run("show"));
+            Assert.Contains("Label \"07\"\nLabel \"HOME 40m\"\nLabel \"" + saved + "\"", app.Run("show"));
             Assert.Contains("[RadioPage]", app.Run("tap 07"));
             app.Until(() => Radio.FreqA == saved);
             app.Run("tap CH");

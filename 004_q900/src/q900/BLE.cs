@@ -140,6 +140,7 @@ namespace q900
             if (device != null)
             {
                 await adapter.DisconnectDeviceAsync(device);
+                device = null;
             }
             // load the saved device
             var folder = await FileSystem.Current.LocalStorage.CreateFolderAsync("setting", CreationCollisionOption.OpenIfExists);
@@ -251,14 +252,12 @@ namespace q900
                 return;
             }
 
-            // get one packet and send out
-
-            byte[] buff = sendList.Dequeue();
-     
             Monitor.Enter(locker);
 
             try
             {
+                // get one packet and send out
+                byte[] buff = sendList.Dequeue();
                 await TXChar.WriteAsync(buff);
                 Monitor.Exit(locker);
             }

@@ -111,6 +111,8 @@ namespace q900.Views
             IFolder folder = await FileSystem.Current.LocalStorage.CreateFolderAsync("setting", CreationCollisionOption.OpenIfExists);
             IFile ch = await folder.GetFileAsync("ch");
             string[] list = (await ch.ReadAllTextAsync()).Split('\n');
+            chList.Clear();
+            P_CHS.Items.Clear();
             for (int i = 0; i < 100; i++)
             {
                 string[] items = list[i].Split(',');
@@ -158,7 +160,7 @@ namespace q900.Views
             }
             else
             {
-                CH.Name = name.Text;
+                CH.Name = name.Text.Replace(',', ' ').Replace('\n', ' ');
             }
             CH.Id = P_CHS.SelectedItem.ToString();
             chList[int.Parse(CH.Id)] = CH;

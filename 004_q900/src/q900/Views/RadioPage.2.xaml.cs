@@ -80,12 +80,12 @@ namespace q900.Views
 
                     }
                     await BLE.DoSend();
-                    await Task.Delay(TimeSpan.FromSeconds(1.0 / 24));
                 }
                 catch (Exception e)
                 {
                     Console.WriteLine(e.ToString());
                 }
+                await Task.Delay(TimeSpan.FromSeconds(1.0 / 24));
             }
         }
     }

@@ -336,7 +336,7 @@ namespace q900.Views
                     }
                     if (d > 90 && lastD < -90)
                     {
-                        changeD = -360 - changeD;
+                        changeD = changeD - 360;
                     }
                     totalD += changeD;
                     lastD = d;
@@ -499,23 +499,23 @@ namespace q900.Views
                 {
                     string ret = await DisplayPromptAsync("Freq A", "", keyboard: Keyboard.Numeric, maxLength: 9);
                     Console.WriteLine(ret);
-                    if (ret == null || ret == "")
+                    if (!uint.TryParse(ret, out uint freq))
                     {
                         EnableUpdate = true;
                         return;
                     }
-                    await BLE.TXSend(Q900Protocol.Freq(uint.Parse(ret), status.VFOB_FREQ));
+                    await BLE.TXSend(Q900Protocol.Freq(freq, status.VFOB_FREQ));
                 }
                 else
                 {
                     string ret = await DisplayPromptAsync("Freq B", "", keyboard: Keyboard.Numeric, maxLength: 9);
                     Console.WriteLine(ret);
-                    if (ret == null || ret == "")
+                    if (!uint.TryParse(ret, out uint freq))
                     {
                         EnableUpdate = true;
                         return;
                     }
-                    await BLE.TXSend(Q900Protocol.Freq(status.VFOA_FREQ, uint.Parse(ret)));
+                    await BLE.TXSend(Q900Protocol.Freq(status.VFOA_FREQ, freq));
                 }
             }
 
@@ -532,23 +532,23 @@ namespace q900.Views
                 {
                     string ret = await DisplayPromptAsync("Freq B", "", keyboard: Keyboard.Numeric, maxLength: 9);
                     Console.WriteLine(ret);
-                    if (ret == null || ret == "")
+                    if (!uint.TryParse(ret, out uint freq))
                     {
                         EnableUpdate = true;
                         return;
                     }
-                    await BLE.TXSend(Q900Protocol.Freq(status.VFOA_FREQ, uint.Parse(ret)));
+                    await BLE.TXSend(Q900Protocol.Freq(status.VFOA_FREQ, freq));
                 }
                 else
                 {
                     string ret = await DisplayPromptAsync("Freq A", "", keyboard: Keyboard.Numeric, maxLength: 9);
                     Console.WriteLine(ret);
-                    if (ret == null || ret == "")
+                    if (!uint.TryParse(ret, out uint freq))
                     {
                         EnableUpdate = true;
                         return;
                     }
-                    await BLE.TXSend(Q900Protocol.Freq(uint.Parse(ret), status.VFOB_FREQ));
+                    await BLE.TXSend(Q900Protocol.Freq(freq, status.VFOB_FREQ));
                 }
             }
             EnableUpdate = true;
