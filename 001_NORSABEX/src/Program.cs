@@ -53,8 +53,8 @@ namespace NORSABEX {
 
                 Application.Exit();
                 
-            } catch (Exception) {
-
+            } catch (Exception ex) {
+                CurrentDomain_UnhandledException(null, new UnhandledExceptionEventArgs(ex, false));
             }
 
         }
