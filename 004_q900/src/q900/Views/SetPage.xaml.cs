@@ -1,12 +1,6 @@
 using System;
-using Plugin.BLE;
-using Plugin.BLE.Abstractions;
-using Plugin.BLE.Abstractions.Contracts;
-using Plugin.BLE.Abstractions.EventArgs;
 using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
-using PCLStorage;
-using System.Timers;
+
 namespace q900.Views
 {
     public partial class SetPage : ContentPage
@@ -71,12 +65,5 @@ namespace q900.Views
         }
 
     }
-
-    public partial class SplitPage : ContentPage
-    {
-        public SplitPage()
-        {
-            InitializeComponent();
-        }
-    }
 }
+
