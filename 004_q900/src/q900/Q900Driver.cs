@@ -77,7 +77,7 @@ namespace q900
 
                 // VFO Channel
 
-                Channel = buff[17] == (byte)0 ? EChannel.VFO_A : EChannel.VFO_B;
+                Channel = buff[17] == 0 ? EChannel.VFO_A : EChannel.VFO_B;
 
                 // NRNB
 
@@ -136,7 +136,7 @@ namespace q900
                 // spo_type
 
                 SPO_TYPE = (byte)(buff[28] >> 7);
-                if (SPO_TYPE == 0)
+                if ((ESPO_TYPE)SPO_TYPE == ESPO_TYPE.S)
                 {
                     S_TABLE = (byte)(buff[28] & 0b01111111);
                     PO_TABLE = 0;
@@ -150,13 +150,13 @@ namespace q900
                 // saa_type
 
                 SAA_TYPE = (byte)(buff[29] >> 6);
-                if (SAA_TYPE == 0)
+                if ((ESAA_TYPE)SAA_TYPE == ESAA_TYPE.SWR)
                 {
                     SWR = (byte)(buff[29] & 0b00111111);
                     AUD = 0;
                     ALC = 0;
                 }
-                else if (SAA_TYPE == 2)
+                else if ((ESAA_TYPE)SAA_TYPE == ESAA_TYPE.AUD)
                 {
                     AUD = (byte)(buff[29] & 0b00111111);
                     SWR = 0;
@@ -759,12 +759,12 @@ namespace q900
 
         public static byte[] SPOSAA(byte value)
         {
-            return GenBuff(45, new byte[] { value });
+            return GenBuff(CMD_SPOSAA, new byte[] { value });
         }
 
         public static byte[] EXT()
         {
-            return GenBuff(46, null);
+            return GenBuff(CMD_EXT, null);
         }
         public static Q900Protocol_EXT EXT_RES(byte[] buff)
         {
@@ -774,7 +774,7 @@ namespace q900
 
         public static byte[] FFT()
         {
-            return GenBuff(57, null);
+            return GenBuff(CMD_FFT, null);
         }
     }
 }

@@ -30,32 +30,32 @@ namespace q900.Views
 
         private async void btn_1_5_Clicked(object sender, EventArgs e)
         {
-            await BLE.TXSend(Q900Protocol.SpecBW(5));
+            await BLE.TXSend(Q900Protocol.SpecBW((byte)ESPECBW.K1_5));
         }
 
         private async void btn_3_Clicked(object sender, EventArgs e)
         {
-            await BLE.TXSend(Q900Protocol.SpecBW(4));
+            await BLE.TXSend(Q900Protocol.SpecBW((byte)ESPECBW.K3));
         }
 
         private async void btn_6_Clicked(object sender, EventArgs e)
         {
-            await BLE.TXSend(Q900Protocol.SpecBW(3));
+            await BLE.TXSend(Q900Protocol.SpecBW((byte)ESPECBW.K6));
         }
 
         private async void btn_12_Clicked(object sender, EventArgs e)
         {
-            await BLE.TXSend(Q900Protocol.SpecBW(2));
+            await BLE.TXSend(Q900Protocol.SpecBW((byte)ESPECBW.K12));
         }
 
         private async void btn_24_Clicked(object sender, EventArgs e)
         {
-            await BLE.TXSend(Q900Protocol.SpecBW(1));
+            await BLE.TXSend(Q900Protocol.SpecBW((byte)ESPECBW.K24));
         }
 
         private async void btn_48_Clicked(object sender, EventArgs e)
         {
-            await BLE.TXSend(Q900Protocol.SpecBW(0));
+            await BLE.TXSend(Q900Protocol.SpecBW((byte)ESPECBW.K48));
         }
 
         private async void S_REF_ValueChanged(object sender, ValueChangedEventArgs e)

@@ -234,11 +234,11 @@ namespace q900.Views
                 {
                     if (this.status.Channel == EChannel.VFO_A)
                     {
-                        await BLE.TXSend(Q900Protocol.Mode(0, (byte)this.status.VFOB_MODE));
+                        await BLE.TXSend(Q900Protocol.Mode((byte)EMODE.USB, (byte)this.status.VFOB_MODE));
                     }
                     else
                     {
-                        await BLE.TXSend(Q900Protocol.Mode((byte)this.status.VFOA_MODE, 0));
+                        await BLE.TXSend(Q900Protocol.Mode((byte)this.status.VFOA_MODE, (byte)EMODE.USB));
                     }
                 }
                 catch { }
@@ -263,11 +263,11 @@ namespace q900.Views
                 {
                     if (this.status.Channel == EChannel.VFO_A)
                     {
-                        await BLE.TXSend(Q900Protocol.Mode(1, (byte)this.status.VFOB_MODE));
+                        await BLE.TXSend(Q900Protocol.Mode((byte)EMODE.LSB, (byte)this.status.VFOB_MODE));
                     }
                     else
                     {
-                        await BLE.TXSend(Q900Protocol.Mode((byte)this.status.VFOA_MODE, 1));
+                        await BLE.TXSend(Q900Protocol.Mode((byte)this.status.VFOA_MODE, (byte)EMODE.LSB));
                     }
                 }
                 catch { }
@@ -292,11 +292,11 @@ namespace q900.Views
                 {
                     if (this.status.Channel == EChannel.VFO_A)
                     {
-                        await BLE.TXSend(Q900Protocol.Mode(2, (byte)this.status.VFOB_MODE));
+                        await BLE.TXSend(Q900Protocol.Mode((byte)EMODE.CWR, (byte)this.status.VFOB_MODE));
                     }
                     else
                     {
-                        await BLE.TXSend(Q900Protocol.Mode((byte)this.status.VFOA_MODE, 2));
+                        await BLE.TXSend(Q900Protocol.Mode((byte)this.status.VFOA_MODE, (byte)EMODE.CWR));
                     }
                 }
                 catch { }
@@ -321,11 +321,11 @@ namespace q900.Views
                 {
                     if (this.status.Channel == EChannel.VFO_A)
                     {
-                        await BLE.TXSend(Q900Protocol.Mode(3, (byte)this.status.VFOB_MODE));
+                        await BLE.TXSend(Q900Protocol.Mode((byte)EMODE.CWL, (byte)this.status.VFOB_MODE));
                     }
                     else
                     {
-                        await BLE.TXSend(Q900Protocol.Mode((byte)this.status.VFOA_MODE, 3));
+                        await BLE.TXSend(Q900Protocol.Mode((byte)this.status.VFOA_MODE, (byte)EMODE.CWL));
                     }
                 }
                 catch { }
@@ -350,11 +350,11 @@ namespace q900.Views
                 {
                     if (this.status.Channel == EChannel.VFO_A)
                     {
-                        await BLE.TXSend(Q900Protocol.Mode(4, (byte)this.status.VFOB_MODE));
+                        await BLE.TXSend(Q900Protocol.Mode((byte)EMODE.AM, (byte)this.status.VFOB_MODE));
                     }
                     else
                     {
-                        await BLE.TXSend(Q900Protocol.Mode((byte)this.status.VFOA_MODE, 4));
+                        await BLE.TXSend(Q900Protocol.Mode((byte)this.status.VFOA_MODE, (byte)EMODE.AM));
                     }
                 }
                 catch { }
@@ -379,11 +379,11 @@ namespace q900.Views
                 {
                     if (this.status.Channel == EChannel.VFO_A)
                     {
-                        await BLE.TXSend(Q900Protocol.Mode(5, (byte)this.status.VFOB_MODE));
+                        await BLE.TXSend(Q900Protocol.Mode((byte)EMODE.WFM, (byte)this.status.VFOB_MODE));
                     }
                     else
                     {
-                        await BLE.TXSend(Q900Protocol.Mode((byte)this.status.VFOA_MODE, 5));
+                        await BLE.TXSend(Q900Protocol.Mode((byte)this.status.VFOA_MODE, (byte)EMODE.WFM));
                     }
                 }
                 catch { }
@@ -408,11 +408,11 @@ namespace q900.Views
                 {
                     if (this.status.Channel == EChannel.VFO_A)
                     {
-                        await BLE.TXSend(Q900Protocol.Mode(6, (byte)this.status.VFOB_MODE));
+                        await BLE.TXSend(Q900Protocol.Mode((byte)EMODE.NFM, (byte)this.status.VFOB_MODE));
                     }
                     else
                     {
-                        await BLE.TXSend(Q900Protocol.Mode((byte)this.status.VFOA_MODE, 6));
+                        await BLE.TXSend(Q900Protocol.Mode((byte)this.status.VFOA_MODE, (byte)EMODE.NFM));
                     }
                 }
                 catch { }
@@ -437,11 +437,11 @@ namespace q900.Views
                 {
                     if (this.status.Channel == EChannel.VFO_A)
                     {
-                        await BLE.TXSend(Q900Protocol.Mode(7, (byte)this.status.VFOB_MODE));
+                        await BLE.TXSend(Q900Protocol.Mode((byte)EMODE.DIGI, (byte)this.status.VFOB_MODE));
                     }
                     else
                     {
-                        await BLE.TXSend(Q900Protocol.Mode((byte)this.status.VFOA_MODE, 7));
+                        await BLE.TXSend(Q900Protocol.Mode((byte)this.status.VFOA_MODE, (byte)EMODE.DIGI));
                     }
                 }
                 catch { }

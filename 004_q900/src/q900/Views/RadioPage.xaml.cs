@@ -153,7 +153,7 @@ namespace q900.Views
             int np = 0;
             if (status != null)
             {
-                if (status.SPO_TYPE == 0)
+                if ((ESPO_TYPE)status.SPO_TYPE == ESPO_TYPE.S)
                 {
                     np = status.S_TABLE * 3;
                 }
@@ -181,11 +181,11 @@ namespace q900.Views
             int np = 0;
             if (status != null)
             {
-                if (status.SAA_TYPE == 0)
+                if ((ESAA_TYPE)status.SAA_TYPE == ESAA_TYPE.SWR)
                 {
                     np = status.SWR * 3;
                 }
-                else if (status.SAA_TYPE == 1)
+                else if ((ESAA_TYPE)status.SAA_TYPE == ESAA_TYPE.ALC)
                 {
                     np = status.ALC * 3;
                 }
@@ -348,7 +348,7 @@ namespace q900.Views
                         totalD = 0;
                         if (status != null)
                         {
-                            if (status.Channel == 0)
+                            if (status.Channel == EChannel.VFO_A)
                             {
                                 lastFreqA -= RotaryStep;
                             }
@@ -373,7 +373,7 @@ namespace q900.Views
                         totalD = 0;
                         if (status != null)
                         {
-                            if (status.Channel == 0)
+                            if (status.Channel == EChannel.VFO_A)
                             {
                                 lastFreqA += RotaryStep;
                             }
@@ -403,7 +403,7 @@ namespace q900.Views
                     {
                         if (status != null)
                         {
-                            if (status.Channel == 0)
+                            if (status.Channel == EChannel.VFO_A)
                             {
                                 lastFreqA -= RotaryStep;
                             }
@@ -428,7 +428,7 @@ namespace q900.Views
                     {
                         if (status != null)
                         {
-                            if (status.Channel == 0)
+                            if (status.Channel == EChannel.VFO_A)
                             {
                                 lastFreqA += RotaryStep;
                             }
@@ -475,7 +475,7 @@ namespace q900.Views
                         double delta_p = 48000.0 * touch_fft_p - 36000;
                         delta_p = Math.Round(delta_p / 1000.0) * 1000.0;
 
-                        if (status.Channel == 0)
+                        if (status.Channel == EChannel.VFO_A)
                         {
                             await BLE.TXSend(Q900Protocol.Freq((uint)(status.VFOA_FREQ + delta_p), status.VFOB_FREQ));
                         }
@@ -495,7 +495,7 @@ namespace q900.Views
             EnableUpdate = false;
             if (status != null)
             {
-                if (status.Channel == 0)
+                if (status.Channel == EChannel.VFO_A)
                 {
                     string ret = await DisplayPromptAsync("Freq A", "", keyboard: Keyboard.Numeric, maxLength: 9);
                     Console.WriteLine(ret);
@@ -528,7 +528,7 @@ namespace q900.Views
             Console.WriteLine("b");
             EnableUpdate = false;
             if (status != null) {
-                if (status.Channel == 0)
+                if (status.Channel == EChannel.VFO_A)
                 {
                     string ret = await DisplayPromptAsync("Freq B", "", keyboard: Keyboard.Numeric, maxLength: 9);
                     Console.WriteLine(ret);
