@@ -91,10 +91,6 @@ namespace q900
             // Stop Scanning
             await adapter.StopScanningForDevicesAsync();
 
-            foreach (var device in adapter.DiscoveredDevices)
-            {
-            }
-
             return adapter.DiscoveredDevices;
         }
 
@@ -160,11 +156,7 @@ namespace q900
                 device.UpdateConnectionInterval(Plugin.BLE.Abstractions.ConnectionInterval.High);
 
                 // read services
-                var a = await device.GetServicesAsync();
-
-                foreach (var s in a)
-                {
-                }
+                await device.GetServicesAsync();
 
                 return true;
 

@@ -4,7 +4,7 @@ namespace q900.Views
 	using Xamarin.Forms;
 	using Xamarin.Forms.Xaml;
 
-	public partial class BLEScan : global::Xamarin.Forms.ContentPage
+	public partial class BLEScan : ContentPage
 	{
 		public BLEScan ()
 		{

@@ -5,14 +5,14 @@ namespace q900.Views
 	using Xamarin.Forms;
 	using Xamarin.Forms.Xaml;
 
-	public partial class BTModelSelect : global::Xamarin.Forms.ContentPage
+	public partial class BTModelSelect : ContentPage
 	{
 		public BTModelSelect ()
 		{
 			this.InitializeComponent ();
 		}
 
-		private async void btn_old_Clicked(object sender, System.EventArgs e)
+		private async void btn_old_Clicked(object sender, EventArgs e)
 		{
 			Q900Protocol.ble_service = "0000fff0-0000-1000-8000-00805f9b34fb";
 			Q900Protocol.ble_rx = "0000fff1-0000-1000-8000-00805f9b34fb";
@@ -25,7 +25,7 @@ namespace q900.Views
 			this.Navigation.PushAsync (new BLEScan());
 		}
 
-		private async void btn_new_Clicked(object sender, System.EventArgs e)
+		private async void btn_new_Clicked(object sender, EventArgs e)
 		{
 			Q900Protocol.ble_service = "0000ffe0-0000-1000-8000-00805f9b34fb";
 			Q900Protocol.ble_rx = "0000ffe1-0000-1000-8000-00805f9b34fb";

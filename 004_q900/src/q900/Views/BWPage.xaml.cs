@@ -14,9 +14,9 @@ namespace q900.Views
         {
             RadioPage.EnableUpdate = false;
             InitializeComponent();
-            S_REF.Value = (double)data.REF;
+            S_REF.Value = data.REF;
             TXT_REF.Text = '(' + S_REF.Value.ToString() + ')';
-            S_SPEED.Value = (double)data.SPEED;
+            S_SPEED.Value = data.SPEED;
             TXT_SPEED.Text = '(' + S_SPEED.Value.ToString() + ')';
             R2.IsChecked = true;
 

@@ -19,11 +19,11 @@ namespace q900.Views
                 byte band = (byte)(i + 1);
                 var button = new Button
                 {
-                    BorderWidth = 1D,
+                    BorderWidth = 1,
                     BackgroundColor = Color.LightSkyBlue,
-                    FontSize = 18.0D,
-                    Margin = 5.0D,
-                    WidthRequest = 100.0d,
+                    FontSize = 18,
+                    Margin = 5,
+                    WidthRequest = 100,
                     Text = Bands[i]
                 };
                 button.Clicked += async (sender, e) =>

@@ -57,12 +57,12 @@ namespace q900.Views
                 string text = "";
                 for(int i = 0; i < 100; i++)
                 {
-                    string no = i.ToString() ?? "";
+                    string no = i.ToString();
                     if (no.Length == 1)
                     {
                         no = "0" + no;
                     }
-                    text += "" + no + ",None,13,438500000,438500000,6,6,0,0,40\n";
+                    text += no + ",None,13,438500000,438500000,6,6,0,0,40\n";
                 }
                 await ch.WriteAllTextAsync(text);
             }
@@ -142,7 +142,7 @@ namespace q900.Views
             {
                 HeightRequest = 50,
                 WidthRequest = 300,
-                Padding = (Thickness)10,
+                Padding = 10,
                 Orientation = StackOrientation.Horizontal,
                 Spacing = 0,
                 BackgroundColor = Color.LightSkyBlue

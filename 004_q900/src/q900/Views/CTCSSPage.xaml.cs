@@ -16,8 +16,8 @@ namespace q900.Views
 				RTCSS.Items.Add(Q900Protocol.CTSS[i]);
 			}
 
-			CTCSS.SelectedIndex = (int)data.TCTSS;
-			RTCSS.SelectedIndex = (int)data.RCTSS;
+			CTCSS.SelectedIndex = data.TCTSS;
+			RTCSS.SelectedIndex = data.RCTSS;
 
 			//常に更新されてしまうので、イベントを発生させるとき以外はFalse
 			RadioPage.EnableUpdate = false;

@@ -11,13 +11,13 @@ namespace q900.Views
             InitializeComponent();
             RadioPage.EnableUpdate = false;
 
-            S_NR.Value = (double)data.NR;
+            S_NR.Value = data.NR;
             TXT_NR.Text = "(" + S_NR.Value.ToString() + ")";
 
-            S_NB.Value = (double)data.NB;
+            S_NB.Value = data.NB;
             TXT_NB.Text = "(" + S_NB.Value.ToString() + ")";
 
-            S_PEAK.Value = (double)data.PEAK;
+            S_PEAK.Value = data.PEAK;
             TXT_PEAK.Text = "(" + S_PEAK.Value.ToString() + ")";
 
             this.Disappearing += DSPPage_Disappearing;

@@ -1,4 +1,3 @@
-using Q900 = q900;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -15,7 +14,7 @@ namespace q900.Views
                 //AM模式显示带宽
                 for (int i = 65; i < 86; i++) //65-85
                 {
-                    var bt = genButton(Q900.Q900Protocol.Filters[i], i + 1);
+                    var bt = genButton(Q900Protocol.Filters[i], i + 1);
                     ctn.Children.Add(bt);
                 }
             }
@@ -24,7 +23,7 @@ namespace q900.Views
                 //CW模式
                 for (int i = 3; i < (3 + 33); i++) //3-35
                 {
-                    var bt = genButton(Q900.Q900Protocol.Filters[i], i + 1);
+                    var bt = genButton(Q900Protocol.Filters[i], i + 1);
                     ctn.Children.Add(bt);
                 }
             }
@@ -33,7 +32,7 @@ namespace q900.Views
                 //SSB模式
                 for (int i = 3; i < 3 + 62; i++) //3-64
                 {
-                    var bt = genButton(Q900.Q900Protocol.Filters[i], i + 1);
+                    var bt = genButton(Q900Protocol.Filters[i], i + 1);
                     ctn.Children.Add(bt);
                 }
             }
@@ -42,7 +41,7 @@ namespace q900.Views
                 //FM模式
                 for (int i = 0; i < 3; i++) //0-2
                 {
-                    var bt = genButton(Q900.Q900Protocol.Filters[i], i + 1);
+                    var bt = genButton(Q900Protocol.Filters[i], i + 1);
                     ctn.Children.Add(bt);
                 }
             }
@@ -52,11 +51,11 @@ namespace q900.Views
         {
             var button = new Button
             {
-                BorderWidth = 1D,
+                BorderWidth = 1,
                 BackgroundColor = Color.LightSkyBlue,
-                FontSize = 18.0D,
-                Margin = 5.0D,
-                WidthRequest = 100.0d
+                FontSize = 18,
+                Margin = 5,
+                WidthRequest = 100
             };
             button.Text = text;
             button.Clicked += async (sender, e) =>
@@ -64,7 +63,7 @@ namespace q900.Views
                 RadioPage.EnableUpdate = false;
                 await BLE.TXSend(Q900Protocol.FilterBW((byte)id));
                 RadioPage.EnableUpdate = true;
-                await base.Navigation.PopAsync();
+                await Navigation.PopAsync();
             };
             return button;
         }

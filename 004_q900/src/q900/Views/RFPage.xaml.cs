@@ -1,21 +1,6 @@
-using q900;
-
 using System;
-using System.Diagnostics;
-using System.Net.Http.Headers;
 
 using Xamarin.Forms;
-using Xamarin.Forms.Internals;
-
-
-using System.Runtime.CompilerServices;
-
-using SkiaSharp;
-using SkiaSharp.Views.Forms;
-
-using Debug = System.Diagnostics.Debug;
-
-using Q900 = q900.Q900Protocol;
 
 namespace q900.Views
 {
@@ -28,7 +13,7 @@ namespace q900.Views
         {
             double d = Math.Round(e.NewValue / 2); // Multiples of 2
             Slider s = (Slider)sender;
-            s.Value = (double)d * 2.0d;
+            s.Value = d * 2.0;
             TXT_RFG.Text = "("+s.Value.ToString()+")";
         }
 
@@ -36,7 +21,7 @@ namespace q900.Views
         {
             double d = Math.Round(e.NewValue / 5); // Multiples of 5
             Slider s = (Slider)sender;
-            s.Value = (double)d * 5.0d;
+            s.Value = d * 5.0;
             TXT_IFG.Text = "(" + s.Value.ToString() + ")";
         }
 
@@ -44,7 +29,7 @@ namespace q900.Views
         {
             double d = Math.Round(e.NewValue / 1);
             Slider s = (Slider)sender;
-            s.Value = (double)d * 1.0d;
+            s.Value = d * 1.0;
             TXT_SQL.Text = "(" + s.Value.ToString() + ")";
         }
 
@@ -52,7 +37,7 @@ namespace q900.Views
         {
             double d = Math.Round(e.NewValue / 1);
             Slider s = (Slider)sender;
-            s.Value = (double)d * 1.0d;
+            s.Value = d * 1.0;
             TXT_AGC.Text = "(" + s.Value.ToString() + ")";
         }
 
@@ -60,7 +45,7 @@ namespace q900.Views
         {
             double d = Math.Round(e.NewValue / 1);
             Slider s = (Slider)sender;
-            s.Value = (double)d * 1.0d;
+            s.Value = d * 1.0;
             TXT_AMP.Text = "(" + s.Value.ToString() + ")";
         }
 
@@ -68,9 +53,9 @@ namespace q900.Views
         {
             Slider s = (Slider)sender;
             double d = Math.Round(s.Value / 2); // Multiples of 2
-            s.Value = (double)d * 2.0d;
+            s.Value = d * 2.0;
             TXT_RFG.Text = "(" + s.Value.ToString() + ")";
-            await BLE.TXSend(Q900.RFG((byte)s.Value));
+            await BLE.TXSend(Q900Protocol.RFG((byte)s.Value));
             await BLE.DoSendAll();
         }
 
@@ -78,9 +63,9 @@ namespace q900.Views
         {
             Slider s = (Slider)sender;
             double d = Math.Round(s.Value / 5); // Multiples of 5
-            s.Value = (double)d * 5.0d;
+            s.Value = d * 5.0;
             TXT_IFG.Text = "(" + s.Value.ToString() + ")";
-            await BLE.TXSend(Q900.IFG((byte)s.Value));
+            await BLE.TXSend(Q900Protocol.IFG((byte)s.Value));
             await BLE.DoSendAll();
         }
 
@@ -88,9 +73,9 @@ namespace q900.Views
         {
             Slider s = (Slider)sender;
             double d = Math.Round(s.Value / 1);
-            s.Value = (double)d * 1.0d;
+            s.Value = d * 1.0;
             TXT_SQL.Text = "(" + s.Value.ToString() + ")";
-            await BLE.TXSend(Q900.SQL((byte)s.Value));
+            await BLE.TXSend(Q900Protocol.SQL((byte)s.Value));
             await BLE.DoSendAll();
         }
 
@@ -98,9 +83,9 @@ namespace q900.Views
         {
             Slider s = (Slider)sender;
             double d = Math.Round(s.Value / 1);
-            s.Value = (double)d * 1.0d;
+            s.Value = d * 1.0;
             TXT_AGC.Text = "(" + s.Value.ToString() + ")";
-            await BLE.TXSend(Q900.AGC((byte)s.Value));
+            await BLE.TXSend(Q900Protocol.AGC((byte)s.Value));
             await BLE.DoSendAll();
         }
 
@@ -108,9 +93,9 @@ namespace q900.Views
         {
             Slider s = (Slider)sender;
             double d = Math.Round(s.Value / 1);
-            s.Value = (double)d * 1.0d;
+            s.Value = d * 1.0;
             TXT_AMP.Text = "(" + s.Value.ToString() + ")";
-            await BLE.TXSend(Q900.AMP((byte)s.Value));
+            await BLE.TXSend(Q900Protocol.AMP((byte)s.Value));
             await BLE.DoSendAll();
         }
 
@@ -119,17 +104,17 @@ namespace q900.Views
             RadioPage.EnableUpdate = false;
             InitializeComponent();
 
-            S_RFG.Value = (double)data.RFG;
+            S_RFG.Value = data.RFG;
             TXT_RFG.Text = "(" + S_RFG.Value.ToString() + ")";
-            S_IFG.Value = (double)data.IFG;
+            S_IFG.Value = data.IFG;
             TXT_IFG.Text = "(" + S_IFG.Value.ToString() + ")";
 
-            S_SQL.Value = (double)data.SQL;
+            S_SQL.Value = data.SQL;
             TXT_SQL.Text = "(" + S_SQL.Value.ToString() + ")";
-            S_AGC.Value = (double)data.AGC;
+            S_AGC.Value = data.AGC;
             TXT_AGC.Text = "(" + S_AGC.Value.ToString() + ")";
 
-            S_AMP.Value = (double)data.AMP;
+            S_AMP.Value = data.AMP;
             TXT_AMP.Text = "(" + S_AMP.Value.ToString() + ")";
 
             this.Disappearing += RFPage_Disappearing;

@@ -508,7 +508,7 @@ namespace q900.Views
             }
             else
             {
-                await this.Navigation.PushAsync(new BTModelSelect()); ;
+                await this.Navigation.PushAsync(new BTModelSelect());
             }
         }
 
@@ -791,7 +791,7 @@ namespace q900.Views
                         TXT_SAA.Text = "0" + TXT_SAA.Text;
 
                     // VOL
-                    TXT_VOL.Text = ((double)this.status.Vol / 10.0).ToString() + "V";
+                    TXT_VOL.Text = (this.status.Vol / 10.0).ToString() + "V";
 
                     // RF POWER
                     if (this.status.EN_HP == false)

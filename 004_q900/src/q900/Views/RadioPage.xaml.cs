@@ -140,9 +140,7 @@ namespace q900.Views
         //====Power1===
          void OnDrawTable1(object sender, SKPaintSurfaceEventArgs args)
         {
-            SKImageInfo info = args.Info;
-            SKSurface surface = args.Surface;
-            SKCanvas canvas = surface.Canvas;
+            SKCanvas canvas = args.Surface.Canvas;
 
             SKPaint p = new SKPaint();
             p.Color = Color.FromRgb(0xC4, 0x20, 0x20).ToSKColor();
@@ -168,9 +166,7 @@ namespace q900.Views
         //====Power2==
         void OnDrawTable2(object sender, SKPaintSurfaceEventArgs args)
         {
-            SKImageInfo info = args.Info;
-            SKSurface surface = args.Surface;
-            SKCanvas canvas = surface.Canvas;
+            SKCanvas canvas = args.Surface.Canvas;
 
             SKPaint p = new SKPaint();
             p.Color = Color.FromRgb(0xC4, 0x20, 0x20).ToSKColor();
@@ -202,8 +198,7 @@ namespace q900.Views
         void OnDrawTable3(object sender, SKPaintSurfaceEventArgs args)
         {
             SKImageInfo info = args.Info;
-            SKSurface surface = args.Surface;
-            SKCanvas canvas = surface.Canvas;
+            SKCanvas canvas = args.Surface.Canvas;
 
             SKPaint p = new SKPaint();
             p.Color = Color.White.ToSKColor();
@@ -223,7 +218,7 @@ namespace q900.Views
                 points[161] = new SKPoint(info.Width, wh0);
                 for (int i = 1; i <= 160; i++)
                 {
-                    points[i] = new SKPoint((i) * wh1, (float)(wh0 - fft[0][i - 1] * wh2 * 1.6));
+                    points[i] = new SKPoint(i * wh1, (float)(wh0 - fft[0][i - 1] * wh2 * 1.6));
                 }
 
                 SKPath path = new SKPath();
@@ -259,9 +254,9 @@ namespace q900.Views
                 {
                     for (int i = 0; i < 159; i++)
                     {
-                        SKPoint pt = new SKPoint((i + 1) * wh1, (float)(wh0 + gg + 2f));
+                        SKPoint pt = new SKPoint((i + 1) * wh1, wh0 + gg + 2f);
 
-                        double bb = Math.Log10((float)fft[gg][i]) / 2.5;
+                        double bb = Math.Log10(fft[gg][i]) / 2.5;
                         if (bb > 1.0)
                         {
                             bb = 1.0;
@@ -282,7 +277,7 @@ namespace q900.Views
                 p3.StrokeWidth = 1f;
                 p3.Style = SKPaintStyle.Stroke;
 
-                var fft_x = (int)(info.Width / 4) * 3;
+                var fft_x = info.Width / 4 * 3;
                 canvas.DrawLine(fft_x, 0, fft_x, info.Height / 2, p3);
 
                 SKPaint p4 = new SKPaint();
@@ -315,7 +310,7 @@ namespace q900.Views
             switch (args.Type)
             {
                 case TouchTracking.TouchActionType.Pressed:
-                    ((TouchTracking.TouchEffect)((Element)((View)sender)).Effects.FirstOrDefault(e => e is TouchTracking.TouchEffect)).Capture = true;
+                    ((TouchTracking.TouchEffect)((View)sender).Effects.FirstOrDefault(e => e is TouchTracking.TouchEffect)).Capture = true;
                     lastD = CalD(args.Location.X, args.Location.Y);
                     //获得初始频率
                     if (status != null)
