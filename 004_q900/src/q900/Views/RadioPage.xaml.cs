@@ -77,7 +77,7 @@ namespace q900.Views
             Canvas2.IgnorePixelScaling = true;
             Canvas3.IgnorePixelScaling = true;
 
-            SizeChanged += MainPage_SizeChanged;
+            SizeChanged += RadioPage_SizeChanged;
 
             BLE.Init();
             BLE.OnRX += BLE_OnRX;
@@ -121,7 +121,7 @@ namespace q900.Views
             DisplayAlert("BLE", "Disconnected", "OK");
         }
 
-        private void MainPage_SizeChanged(object sender, EventArgs e)
+        private void RadioPage_SizeChanged(object sender, EventArgs e)
         {
             
             var scale = img_rotary.Height / 160.0f;
@@ -148,19 +148,19 @@ namespace q900.Views
 
             canvas.Clear(Color.Gray.ToSKColor());
 
-            int np = 0;
+            int barWidth = 0;
             if (status != null)
             {
                 if ((ESPO_TYPE)status.SPO_TYPE == ESPO_TYPE.S)
                 {
-                    np = status.S_TABLE * 3;
+                    barWidth = status.S_TABLE * 3;
                 }
                 else
                 {
-                    np = status.PO_TABLE * 3;
+                    barWidth = status.PO_TABLE * 3;
                 }
             }
-            canvas.DrawRect(0, 0, np, 30, p);
+            canvas.DrawRect(0, 0, barWidth, 30, p);
         }
 
         //====Power2==
@@ -174,23 +174,23 @@ namespace q900.Views
 
             canvas.Clear(Color.Gray.ToSKColor());
 
-            int np = 0;
+            int barWidth = 0;
             if (status != null)
             {
                 if ((ESAA_TYPE)status.SAA_TYPE == ESAA_TYPE.SWR)
                 {
-                    np = status.SWR * 3;
+                    barWidth = status.SWR * 3;
                 }
                 else if ((ESAA_TYPE)status.SAA_TYPE == ESAA_TYPE.ALC)
                 {
-                    np = status.ALC * 3;
+                    barWidth = status.ALC * 3;
                 }
                 else
                 {
-                    np = status.AUD * 3;
+                    barWidth = status.AUD * 3;
                 }
             }
-            canvas.DrawRect(0, 0, np, 30, p);
+            canvas.DrawRect(0, 0, barWidth, 30, p);
         }
 
 
@@ -209,16 +209,16 @@ namespace q900.Views
             if (fft[0] != null)
             {
                 
-                var wh0 = info.Height / 2;
-                var wh1 = (float)(info.Width / 161.0);
-                var wh2 = (float)(info.Height / 255.0);
+                var midY = info.Height / 2;
+                var stepX = (float)(info.Width / 161.0);
+                var scaleY = (float)(info.Height / 255.0);
 
                 SKPoint[] points = new SKPoint[162];
-                points[0] = new SKPoint(0, wh0);
-                points[161] = new SKPoint(info.Width, wh0);
+                points[0] = new SKPoint(0, midY);
+                points[161] = new SKPoint(info.Width, midY);
                 for (int i = 1; i <= 160; i++)
                 {
-                    points[i] = new SKPoint(i * wh1, (float)(wh0 - fft[0][i - 1] * wh2 * 1.6));
+                    points[i] = new SKPoint(i * stepX, (float)(midY - fft[0][i - 1] * scaleY * 1.6));
                 }
 
                 SKPath path = new SKPath();
@@ -226,7 +226,7 @@ namespace q900.Views
 
                 SKPaint p2 = new SKPaint();
                 p2.Color = Color.Pink.ToSKColor();                
-                p2.StrokeWidth = wh1 * 2f;
+                p2.StrokeWidth = stepX * 2f;
                 p2.Style = SKPaintStyle.Fill;
 
                 canvas.DrawPath(path, p2);
@@ -234,7 +234,7 @@ namespace q900.Views
                 //====bar=fft========
                 SKPaint p2_line = new SKPaint();
                 p2_line.Color = Color.SkyBlue.ToSKColor();
-                p2_line.StrokeWidth = wh1 * 2f;
+                p2_line.StrokeWidth = stepX * 2f;
                 p2_line.Style = SKPaintStyle.Stroke;
 
                 int fftMax = 0;
@@ -250,23 +250,23 @@ namespace q900.Views
                     fftMax = info.Height / 2;
                 }
 
-                for (int gg = 0; gg < fftMax; gg++ )
+                for (int row = 0; row < fftMax; row++ )
                 {
                     for (int i = 0; i < 159; i++)
                     {
-                        SKPoint pt = new SKPoint((i + 1) * wh1, wh0 + gg + 2f);
+                        SKPoint pt = new SKPoint((i + 1) * stepX, midY + row + 2f);
 
-                        double bb = Math.Log10(fft[gg][i]) / 2.5;
-                        if (bb > 1.0)
+                        double level = Math.Log10(fft[row][i]) / 2.5;
+                        if (level > 1.0)
                         {
-                            bb = 1.0;
+                            level = 1.0;
                         }
-                        if (bb < 0.0)
+                        if (level < 0.0)
                         {
-                            bb = 0.0;
+                            level = 0.0;
                         }
 
-                        p2_line.Color = SKColor.FromHsl(213, (float)(100.0 - (100.0 * bb)), (float)(100.0 * bb), 255);
+                        p2_line.Color = SKColor.FromHsl(213, (float)(100.0 - (100.0 * level)), (float)(100.0 * level), 255);
                         canvas.DrawPoint(pt, p2_line);
                     }
                 }
