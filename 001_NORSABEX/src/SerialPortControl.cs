@@ -247,7 +247,7 @@ namespace NORSABEX
         /// SendBuffer and GetBuffer share this lock, so a command and the read of its reply are not
         /// interleaved with another caller.
         /// </summary>
-        private static object seriaLocker = new object();
+        private static object serialLocker = new object();
         
         /// <summary>
         /// 发送命令,并返回结果
@@ -265,7 +265,7 @@ namespace NORSABEX
             }
 
             //串口加锁 发送一个 在接收一个 
-            lock (seriaLocker)
+            lock (serialLocker)
             {
                 try
                 {
@@ -342,7 +342,7 @@ namespace NORSABEX
         /// </summary>
         public static byte[] GetBuffer()
         {
-            lock (seriaLocker)
+            lock (serialLocker)
             {
                 try
                 {

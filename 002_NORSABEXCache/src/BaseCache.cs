@@ -8,9 +8,9 @@ namespace NORSABEX.Cache
     public class BaseCache<T>
     {
         static List<T> cache = new List<T>();//缓存队列
-        static object cacheLoker=new object();//队列锁
+        static object cacheLocker=new object();//队列锁
         static int listCount = 100;//队列设置长度
-        static string logPaht = "C:/CNSDRLOG";//日志路径
+        static string logPath = "C:/CNSDRLOG";//日志路径
         public static void Ini(int count)
         {
             listCount = count;
@@ -23,7 +23,7 @@ namespace NORSABEX.Cache
         public static void Add(T data)
         {
             
-            lock (cacheLoker)
+            lock (cacheLocker)
             {
                 if (listCount > 0 && cache.Count >= listCount)
                 {
@@ -40,7 +40,7 @@ namespace NORSABEX.Cache
         public static List<T> Get(int count)
         {
             List<T> res = new List<T>();//要返回的数据
-            lock (cacheLoker)
+            lock (cacheLocker)
             {
                 for (int i = 0; i < count; i++)
                 {
@@ -63,7 +63,7 @@ namespace NORSABEX.Cache
         {
             try
             {
-               string Path= logPaht + "/" + DateTime.Now.ToString("yyyyMMdd");
+               string Path= logPath + "/" + DateTime.Now.ToString("yyyyMMdd");
                if (!Directory.Exists(Path))
                {
                    Directory.CreateDirectory(Path);
@@ -71,7 +71,6 @@ namespace NORSABEX.Cache
                string fileName = Path + "/plc" + DateTime.Now.ToString("yyyyMMddHH") + ".log";
                if (File.Exists(fileName))
                {
-                   FileInfo f = new FileInfo(fileName);
                    using (StreamWriter sw = File.AppendText(fileName))
                    {
                        sw.WriteLine($"{DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")}--{msg}--{tip}");

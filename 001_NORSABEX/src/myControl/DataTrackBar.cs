@@ -5,10 +5,10 @@ using System.Windows.Forms;
 
 namespace NORSABEX.myControl {
     public partial class DataTrackBar : UserControl {
-        public double _precent;
+        public double _percent;
         int _value = 0;
         int width = 272;
-        int xs = 8;
+        int unitWidth = 8;
         Color _leftColor, _rightColor;
         List<Label> showInterval = new List<Label>();
 
@@ -25,8 +25,8 @@ namespace NORSABEX.myControl {
 
         public void SetLeft(double percent, Color leftColor, Color rightColor) {
             try {
-                if (_precent != percent || leftColor != _leftColor || rightColor != _rightColor) {
-                    _precent = percent;
+                if (_percent != percent || leftColor != _leftColor || rightColor != _rightColor) {
+                    _percent = percent;
                     _leftColor = leftColor;
                     _rightColor = rightColor;
                     pal_left.BackColor = leftColor;
@@ -52,19 +52,19 @@ namespace NORSABEX.myControl {
         public void SetValue(int value) {
             if (_value != value) {
                 _value = value;
-                // The value is in scale units of xs pixels. With xs = 8, a value of 10 draws 80
-                // px, and 34 fills the bar.
-                pb_value.Width = value * xs;
+                // The value is in scale units of unitWidth pixels. With unitWidth = 8, a value of 10
+                // draws 80 px, and 34 fills the bar.
+                pb_value.Width = value * unitWidth;
             }
         }
 
         void DataTrackBar_SizeChanged(object sender, EventArgs e) {
             try {
-                // Snaps the width to a multiple of 34 units. For example, 280 gives xs = 8 and a
-                // width of 272.
+                // Snaps the width to a multiple of 34 units. For example, 280 gives unitWidth = 8 and
+                // a width of 272.
                 width = this.Width;
-                xs = width / 34;
-                width = xs * 34;
+                unitWidth = width / 34;
+                width = unitWidth * 34;
 
                 pb_bg.Width = width;
                 pb_bg.Left = 1;
@@ -79,10 +79,10 @@ namespace NORSABEX.myControl {
                         control.Visible = false;
                     }
                 }
-                int gs = 20;
+                int spacing = 20;
                 // With a width of 272, count = 13 and distance = 20, so sLab1..sLab13 are shown 20
                 // px apart.
-                int count = width / gs;
+                int count = width / spacing;
                 int distance = width / count;
 
                 for (int i = 0; i < count; i++) {
@@ -91,11 +91,11 @@ namespace NORSABEX.myControl {
                     if (control.Length > 0) {
                         control[0].Visible = true;
                         control[0].Font = lab_mode.Font;
-                        int jl = i * distance;
+                        int offset = i * distance;
                         // The label shows its offset in scale units, matching SetValue. For
                         // example, the fourth tick at 60 px reads 60/8 = 7.
-                        control[0].Text = (jl / xs).ToString();
-                        control[0].Left = jl;
+                        control[0].Text = (offset / unitWidth).ToString();
+                        control[0].Left = offset;
                         control[0].AutoSize = true;
                         control[0].Top = 0;
                         if (control[0].Left >= pal_right.Left) {
@@ -106,7 +106,7 @@ namespace NORSABEX.myControl {
                         // Two-digit labels are shifted 8 px left so the text stays centred on its
                         // tick.
                         if (control[0].Text.Length >= 2) {
-                            control[0].Left -= (int)(8);
+                            control[0].Left -= 8;
                         }
                     }
                 }
