@@ -27,9 +27,8 @@ namespace q900.Views
 				bu.Clicked += async(sender, e)=>{
 
 					try {
-						var device = d;
 						Console.WriteLine("select "+d.Id);
-						await BLE.Connect(device);
+						await BLE.Connect(d);
 						await BLE.SetDefaultServiceByUUID(Q900Protocol.ble_service);
 						await BLE.SetRXTXByUUID(Q900Protocol.ble_rx,Q900Protocol.ble_tx);
 						RadioPage.split = true;

@@ -644,8 +644,7 @@ namespace q900.Views
                     {
                         this.ext_log = buff.ToArray();
                         // プロトコルをデータに変換
-                        Q900Protocol_EXT ex = Q900Protocol.EXT_RES(buff.ToArray());
-                        this.ext = ex;
+                        this.ext = Q900Protocol.EXT_RES(buff.ToArray());
                         Console.WriteLine("EXT_RES");
                     }
 
