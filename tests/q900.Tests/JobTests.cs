@@ -270,7 +270,7 @@ namespace q900.Tests
         {
             Assert.Contains("[PAPage]", app.Run("tap PA"));
             app.Run("slide S_power 47");
-            Assert.Equal(50, Radio.Power);
+            app.Until(() => Radio.Power == 50);
             Assert.Equal("(50)", app.Text("TXT_power"));
             app.Run("back");
             Radio.HighPower = false;
@@ -297,8 +297,7 @@ namespace q900.Tests
             Assert.Equal(new[] { P.SpecMode(2) }, app.Sent(() => app.Run("check R3"), 1));
             app.Run("tap 6k");
             app.Run("back");
-            app.Run("wait 0.3");
-            Assert.Equal("6k", app.Text("TXT_BW"));
+            app.Until(() => app.Text("TXT_BW") == "6k");
         }
 
         [Fact]
@@ -316,7 +315,7 @@ namespace q900.Tests
         {
             Assert.Contains("[AFPage]", app.Run("tap AF"));
             app.Run("slide S_SVOL 20");
-            Assert.Equal(20, Radio.Ext[0]);
+            app.Until(() => Radio.Ext[0] == 20);
             Assert.Equal("(20)", app.Text("TXT_SVOL"));
         }
 
@@ -325,7 +324,7 @@ namespace q900.Tests
         {
             Assert.Contains("[RFPage]", app.Run("tap RF"));
             app.Run("slide S_RFG 50");
-            Assert.Equal(50, Radio.Ext[6]);
+            app.Until(() => Radio.Ext[6] == 50);
             Assert.Equal("(50)", app.Text("TXT_RFG"));
         }
 
@@ -355,14 +354,16 @@ namespace q900.Tests
             Radio.FreqA = 14074000;
             Assert.Contains("[CHPage]", app.Run("tap CH"));
             Assert.Contains("Label \"07\"\nLabel \"HOME 40m\"\nLabel \"" + saved + "\"", app.Run("show"));
-            Assert.Contains("[RadioPage]", app.Run("tap 07"));
+            app.Run("tap 07");
+            app.Until(() => app.Page == "[RadioPage]");
             app.Until(() => Radio.FreqA == saved);
             app.Run("tap CH");
             Assert.Contains("[CHSavePage]", app.Run("swipe 07 Edit"));
             app.Run("pick P_CHS 8");
             Assert.Contains("[CHPage]", app.Run("tap Save"));
             Radio.FreqA = 14074000;
-            Assert.Contains("[RadioPage]", app.Run("tap 08"));
+            app.Run("tap 08");
+            app.Until(() => app.Page == "[RadioPage]");
             app.Until(() => Radio.FreqA == saved);
             app.Run("tap CH");
             app.Run("swipe 07 Delete");
